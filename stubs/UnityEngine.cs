@@ -27,6 +27,7 @@ public static class Engine
         fresh.Clear();
         timers.Clear();
         touching.Clear();
+        tapped = false;
     }
 
     public static void Tap() => tapped = true;
