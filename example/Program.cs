@@ -11,7 +11,7 @@ Level.Play();
 var stack = Level.Stack;
 var trail = GameManager.instance.trail.materials[0].color;
 var camera = GameObject.FindGameObjectWithTag("Cameraparent").transform;
-Debug.Log($"summary: {stack.childCount} cubes in the stack; player at z {stack.position.z:0.00}, character at y {Object.FindObjectOfType<Player>().character.transform.position.y}");
+Debug.Log($"summary: {stack.childCount} cubes in the stack; player at z {stack.position.z:0.00}, character at y {stack.GetComponent<Player>().character.transform.position.y}");
 for (int i = 0; i < stack.childCount; i++)
 {
     var cube = stack.GetChild(i);
