@@ -17,7 +17,7 @@ for (int i = 0; i < stack.childCount; i++)
     var cube = stack.GetChild(i);
     Debug.Log($"  cube {i}: height {cube.localPosition.y:0.000}, {cube.GetComponent<Rigidbody>().constraints}, {cube.GetComponent<MeshRenderer>().material.GetColor("_BaseColor")}");
 }
-Debug.Log($"  camera parent at {camera.rotation.y} degrees about y; trail {trail}");
+Debug.Log($"  camera parent at {camera.eulerAngles.y} degrees about y; trail {trail}");
 foreach (var obstacle in Object.FindObjectsOfType<DangerCubes>())
     Debug.Log($"  obstacle {obstacle.GetComponent<MeshRenderer>().material.GetColor("_BaseColor")}");
 return 0;

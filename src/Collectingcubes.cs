@@ -55,9 +55,9 @@ public class Collectingcubes : MonoBehaviour
 
     public void OnCollisionEnter(Collision collision)
     {
-        // Only a cube that is already parented collects, and only cubes whose parent is not tagged
+        // Only a cube that is already parented collects, and only cubes with a parent not tagged
         // Player.
-        if (transform.parent != null && collision.gameObject.tag == "CollectedCubes" && collision.transform.parent.gameObject.tag != "Player")
+        if (transform.parent != null && collision.gameObject.tag == "CollectedCubes" && collision.transform.parent != null && collision.transform.parent.gameObject.tag != "Player")
         {
             {
                 test++;

@@ -49,8 +49,8 @@ public class FinalStages : MonoBehaviour
         camerparent.GetComponent<SplineFollower>().enabled = false;
         // A 1 s linear turn to camerarotateangle around Y. FastBeyond360 allows turns past a full
         // circle.
-        camerparent.transform.DORotate(new Vector3(camerparent.transform.rotation.x, GameManager.instance.camerarotateangle,
-            camerparent.transform.rotation.z), 1, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+        camerparent.transform.DORotate(new Vector3(camerparent.transform.eulerAngles.x, GameManager.instance.camerarotateangle,
+            camerparent.transform.eulerAngles.z), 1, RotateMode.FastBeyond360).SetEase(Ease.Linear);
             //to set the character y position
             player.character.transform.position = new Vector3(player.character.transform.position.x, -16.56f, player.character.transform.position.z);
         UIManager.instance.LC.SetActive(true);

@@ -22,7 +22,7 @@ public static class ShortcutExtensions
 
     /// <summary>FastBeyond360: each angle turns all the way to its end, past 360 too.</summary>
     public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode) =>
-        To(target.rotation, v => target.rotation = v, endValue, duration);
+        To(target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
 
     static Tweener To(Vector3 start, Action<Vector3> set, Vector3 end, float duration)
     {

@@ -92,7 +92,7 @@ public class Object
 
     public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<T>().ToArray();
 
-    public static void Destroy(Object obj, float t = 0) => Engine.At(t, obj.Remove);
+    public static void Destroy(Object obj, float t) => Engine.At(t, obj.Remove);
 
     internal virtual void Remove() => destroyed = true;
 }
@@ -166,8 +166,7 @@ public class Transform : Component
     Transform parentTransform;
     readonly List<Transform> children = new();
     public Vector3 localPosition;
-    /// <summary>Euler angles in degrees: the stand-in has no quaternions.</summary>
-    public Vector3 rotation;
+    public Vector3 eulerAngles;
 
     public int childCount => children.Count;
 
@@ -209,7 +208,7 @@ public record struct Vector3(float x, float y, float z)
     }
 }
 
-public record struct Color(float r, float g, float b, float a = 1)
+public record struct Color(float r, float g, float b)
 {
     public static Color red => new Color(1, 0, 0);
     public static Color green => new Color(0, 1, 0);

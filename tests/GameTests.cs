@@ -100,6 +100,7 @@ public class GameTests
         Assert.Null(first.parent);
         Assert.Equal(Frozen & ~RigidbodyConstraints.FreezePositionY, first.GetComponent<Rigidbody>().constraints);
         Assert.False(UIManager.instance.LF.activeSelf);
+        first.position = Level.Stack.GetChild(0).position;
         Level.Play();
         Assert.True(UIManager.instance.LF.activeSelf);
         Assert.False(GameManager.instance.player.autoFollow || GameManager.instance.cameraa.autoFollow);
@@ -121,7 +122,7 @@ public class GameTests
         Assert.False(UIManager.instance.LC.activeSelf);
         Level.Play();
         Assert.True(UIManager.instance.LC.activeSelf);
-        Assert.Equal(90, GameObject.FindGameObjectWithTag("Cameraparent").transform.rotation.y);
+        Assert.Equal(90, GameObject.FindGameObjectWithTag("Cameraparent").transform.eulerAngles.y);
         Play("..f");
         Assert.Equal(0, Ads());
         Play("..f");
