@@ -14,7 +14,7 @@ public class Collectingcubes : MonoBehaviour
     public Player player;
     public UIManager UI;
     private float dis;
-    private int test;
+    private int collected;
     private void Start()
     {
         player = FindObjectOfType<Player>();
@@ -60,8 +60,8 @@ public class Collectingcubes : MonoBehaviour
         if (transform.parent != null && collision.gameObject.tag == "CollectedCubes" && collision.transform.parent != null && collision.transform.parent.gameObject.tag != "Player")
         {
             {
-                test++;
-                Debug.Log(test);
+                collected++;
+                Debug.Log(collected);
                 collision.transform.parent = transform.parent;
                 // childCount is read after the reparenting above, so the new cube is counted. For
                 // example, 4 children gives 3 * 0.053 = 0.159.
